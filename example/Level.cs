@@ -34,8 +34,8 @@ public static class Level {
 		Transform fire2 = Obj("gun_fire2", body, 0.6f, 0.3f).transform;
 		Obj("HealthBar", Obj("powerBar", fire2, 0, 0.3f).transform, 0, 0).AddComponent<SpriteRenderer>();
 		Obj("leg", p.transform, 0, -0.3f).AddComponent<Animator>();
-		Obj("groundCheck_1", p.transform, 0.3f, -0.7f);
-		Obj("groundCheck_2", p.transform, -0.3f, -0.7f);
+		Obj("groundCheck_1", p.transform, 0.5f, -0.7f);
+		Obj("groundCheck_2", p.transform, -0.5f, -0.7f);
 		Obj("healthbar_position", p.transform, 0, 0.8f);
 		if(gun == 1){
 			script_player_gun1 g1 = body.gameObject.AddComponent<script_player_gun1>();
