@@ -88,7 +88,7 @@ public static class Level {
 			Script_groundcontroller_1 c1 = grounds.AddComponent<Script_groundcontroller_1>();
 			c1.pref_enemys = new Transform[] { Enemy<Script_enemy_L1>(true, false, "groundCheck_1").transform, Enemy<Script_enemy_L1_gun3>(false, true, "groundCheck_1").transform };
 			c1.tranSpawner = new Transform[3];
-			float[] doors = { -8, -5, -3, 0, 8, 5 };
+			float[] doors = { -8, -5, -5, 0, 5, 5 };
 			for(int i = 0; i < 3; i++){
 				GameObject door = Obj("door", grounds.transform, doors[i * 2], doors[i * 2 + 1]);
 				door.AddComponent<Animator>().AddEvent(app.anim_para_dooropen, "door_opened", 0.5f);
@@ -103,16 +103,17 @@ public static class Level {
 		Pickup(true, px - 1.5f, py);
 	}
 
-	// level 1: three floors with stairs through holes, walls at both ends
+	// level 1: three floors; on each of the upper two, a stair climbs from below beside a hole, across which
+	// lies the upstairtop; walls at both ends
 	static void Building(){
 		int ground = LayerMask.NameToLayer(app.layer_ground);
 		Solid("floor", 0, -6.5f, 24, 1, app.tag_ground, ground);
 		Solid("floor", -5, -1.5f, 14, 1, app.tag_ground, ground);
-		Solid("floor", 9.5f, -1.5f, 5, 1, app.tag_upstairtop, ground);
-		Solid("floor", -9.5f, 3.5f, 5, 1, app.tag_upstairtop, ground);
+		Solid("floor", 10.5f, -1.5f, 3, 1, app.tag_upstairtop, ground);
+		Solid("floor", -10.5f, 3.5f, 3, 1, app.tag_upstairtop, ground);
 		Solid("floor", 5, 3.5f, 14, 1, app.tag_ground, ground);
-		Solid("stair", 4.5f, -3.25f, 5, 5.5f, app.tag_upstair, ground).isTrigger = true;
-		Solid("stair", -4.5f, 1.75f, 5, 5.5f, app.tag_upstair, ground).isTrigger = true;
+		Solid("stair", 4.5f, -3.5f, 5, 5, app.tag_upstair, ground).isTrigger = true;
+		Solid("stair", -4.5f, 1.5f, 5, 5, app.tag_upstair, ground).isTrigger = true;
 		Solid("wall", -11.5f, 0, 1, 14, app.tag_wall, 0);
 		Solid("wall", 11.5f, 0, 1, 14, app.tag_wall, 0);
 	}

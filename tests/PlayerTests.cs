@@ -34,7 +34,7 @@ public class PlayerTests {
 		Level.Build(1, 1, 0);
 		Level.Touch(200, 200, 200, 300, 0.5f);
 		Assert.Equal(-5.5f, Play.Player.transform.position.y, 1);
-		Play.Player.transform.position = new Vector3(9.5f, -0.5f, 0);
+		Play.Player.transform.position = new Vector3(10.5f, -0.5f, 0);
 		Level.Wait(1);
 		Level.Touch(200, 200, 200, 300, 0.3f);
 		Assert.True(body.velocity.y > 5);
