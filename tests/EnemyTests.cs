@@ -78,11 +78,12 @@ public class EnemyTests {
 	[Fact]
 	public void EnemyGun1AimsShootsTheBulletThatHurtsThePlayerAndLevelsAfterASecond(){
 		Level.Build(2, 1, 0);
-		Transform e = Play.Spawn(Enemies(2)[0], 3, 1);
-		e.GetComponent<Script_enemy_L2>().enabled = false;
-		e.GetComponent<Script_enemy_L2>().flip(false);
+		GameObject.Find(app.name_grounds).GetComponent<script_groundcontroller_2>().enemy_max = 0;
 		Level.Wait(2);
+		Transform e = Play.Enemy(0, 3);
+		e.GetComponent<Script_enemy_L2>().flip(false);
 		Play.Player.transform.position = new Vector3(0, 2, 0);
+		Level.Wait(0.02f);
 		Script_enemy_gun1 gun = e.Find("body").GetComponent<Script_enemy_gun1>();
 		Animator anim = gun.GetComponent<Animator>();
 		Assert.True(gun.attck());
@@ -101,8 +102,9 @@ public class EnemyTests {
 	[Fact]
 	public void EnemyGun2ThrowsItsOneBombOnTheAnimationEvents(){
 		Level.Build(2, 1, 0);
-		Transform e = Play.Spawn(Enemies(2)[1], 6, 1);
-		e.GetComponent<Script_enemy_L2>().enabled = false;
+		GameObject.Find(app.name_grounds).GetComponent<script_groundcontroller_2>().enemy_max = 0;
+		Level.Wait(0.02f);
+		Transform e = Play.Enemy(1, 6);
 		e.GetComponent<Script_enemy_L2>().flip(false);
 		Level.Wait(0.04f);
 		Script_enemy_gun2 gun = e.Find("body").GetComponent<Script_enemy_gun2>();

@@ -2,18 +2,11 @@ using UnityEngine;
 using Xunit;
 
 public class HealthTests {
-	static Transform Enemy(float x){
-		Transform e = Play.Spawn(GameObject.Find(app.name_grounds).GetComponent<script_groundcontroller_2>().pref_enemys[0], x, 1);
-		e.GetComponent<Script_enemy>().enabled = false;
-		e.parent = GameObject.Find(app.name_enemys).transform;
-		return e;
-	}
-
 	[Fact]
 	public void DamageOncePerPeriodPushesBackPausesEnemiesAndShrinksTheBar(){
 		Level.Build(2, 1, 0);
 		Level.Wait(2.1f);
-		Transform e = Enemy(3);
+		Transform e = Play.Enemy(0, 3);
 		script_health h = Play.Player.GetComponent<script_health>();
 		Assert.Equal(90, h.TakeDamage(e.GetComponent<Collider2D>(), 10));
 		Assert.Equal(0, h.TakeDamage(e.GetComponent<Collider2D>(), 10));
@@ -36,7 +29,7 @@ public class HealthTests {
 	public void DeathExplodesRemovesScoresEnemiesAndDisablesThePlayerFirst(){
 		Level.Build(2, 1, 0);
 		Level.Wait(2.1f);
-		Transform e = Enemy(3);
+		Transform e = Play.Enemy(0, 3);
 		Level.Wait(0.02f);
 		e.GetComponent<script_health>().TakeDamage(Play.Player.GetComponent<Collider2D>(), 30);
 		Assert.Equal(150, app.score);
@@ -58,7 +51,7 @@ public class HealthTests {
 	public void BulletsHurtTheirTargetAndEndOnGroundAndTouchingHurtsBoth(){
 		Level.Build(2, 1, 0);
 		Level.Wait(2.1f);
-		Transform e = Enemy(3);
+		Transform e = Play.Enemy(0, 3);
 		Level.Touch(600, 200, 600, 200, 0.1f);
 		Level.Wait(0.3f);
 		Assert.Equal(20, e.GetComponent<script_health>().health);
@@ -72,10 +65,10 @@ public class HealthTests {
 		Assert.Equal(90, Play.Player.GetComponent<script_health>().health);
 		Assert.Equal(10, e.GetComponent<script_health>().health);
 		app.grade = 3;
-		Transform strong = Enemy(6);
+		Transform strong = Play.Enemy(0, 6);
 		Level.Wait(0.02f);
 		app.grade = 8;
-		Transform strongest = Enemy(8);
+		Transform strongest = Play.Enemy(0, 8);
 		Level.Wait(0.02f);
 		app.grade = 0;
 		Assert.Equal(60, strong.GetComponent<script_health>().health);

@@ -18,4 +18,12 @@ static class Play {
 		t.position = new Vector3(x, y, 0);
 		return t;
 	}
+
+	// a copy of one of level 2's enemies, standing still under the enemies object
+	public static Transform Enemy(int index, float x){
+		Transform e = Spawn(GameObject.Find(app.name_grounds).GetComponent<script_groundcontroller_2>().pref_enemys[index], x, 1);
+		e.GetComponent<Script_enemy>().enabled = false;
+		e.parent = GameObject.Find(app.name_enemys).transform;
+		return e;
+	}
 }
