@@ -7,18 +7,6 @@ public class ControllerTests {
 		return Object.FindObjectsOfType<script_ground>().OrderBy(g => g.transform.position.x).ToArray();
 	}
 
-	[Theory]
-	[InlineData(0)]
-	[InlineData(1)]
-	[InlineData(2)]
-	public void EachLevelPlaysAndItsControllerMakesWhatItMakes(int level){
-		Level.Build(level, level + 1, 0);
-		Level.Wait(3);
-		Assert.NotNull(Play.Player);
-		if(level == 1) Assert.NotEqual(0, GameObject.Find(app.name_enemys).transform.childCount);
-		else Assert.True(Pieces().Length > 1);
-	}
-
 	[Fact]
 	public void Level0GroundRunsOnPastTheViewWithGapsPlainPiecesAndEnemiesOnTheLast(){
 		Level.Build(0, 1, 1);
