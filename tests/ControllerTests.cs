@@ -26,6 +26,8 @@ public class ControllerTests {
 				Assert.True(room > -0.01f);
 				if(room > 0.01f || p[i].transform.position.y != p[i - 1].transform.position.y) gaps++;
 				if(p[i - 1].name != "ground_0(Clone)") Assert.Equal("ground_0(Clone)", p[i].name);
+				// made while the view stood around the player, up at 8
+				if(p[i].transform.position.x > 13) Assert.InRange(p[i].transform.position.y, 6.5f, 10.5f);
 			}
 		}
 		Assert.InRange(gaps, 4, 30);

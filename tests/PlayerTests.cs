@@ -71,13 +71,17 @@ public class PlayerTests {
 		Play.Finger(600, 200, TouchPhase.Stationary, 2);
 		Assert.True(bar.gameObject.activeSelf);
 		Assert.Equal(0.5f, bar.Find("HealthBar").localScale.x, 1);
+		// thrown high, so that only its timer ends it
+		Play.Player.transform.position = new Vector3(0, 30, 0);
 		Play.Finger(600, 200, TouchPhase.Ended);
 		Assert.False(bar.gameObject.activeSelf);
 		script_shoot charged = Assert.Single(Object.FindObjectsOfType<script_shoot>(), s => s.name == "bomb(Clone)");
 		Assert.Equal(charged.speed * 0.5f, charged.GetComponent<Rigidbody2D>().velocity.x, 1);
-		for(int i = 0; i < 100 && charged != null; i++) Level.Wait(0.02f);
+		Level.Wait(charged.time_explode - 0.1f);
+		Assert.Empty(Object.FindObjectsOfType<script_explode>());
+		Level.Wait(0.12f);
 		Assert.True(charged == null);
-		Assert.NotEmpty(Object.FindObjectsOfType<script_explode>());
+		Assert.Single(Object.FindObjectsOfType<script_explode>());
 	}
 
 	[Fact]
