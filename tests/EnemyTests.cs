@@ -7,6 +7,16 @@ public class EnemyTests {
 		return level == 0 ? g.GetComponent<script_groundcontroller_0>().pref_enemys : level == 1 ? g.GetComponent<Script_groundcontroller_1>().pref_enemys : g.GetComponent<script_groundcontroller_2>().pref_enemys;
 	}
 
+	// level 2 with no enemies of its own, played for a while, then one of its enemies standing still, facing left
+	static Transform FacingLeft(int index, float x, float after){
+		Level.Build(2, 1, 0);
+		GameObject.Find(app.name_grounds).GetComponent<script_groundcontroller_2>().enemy_max = 0;
+		Level.Wait(after);
+		Transform e = Play.Enemy(index, x);
+		e.GetComponent<Script_enemy_L2>().flip(false);
+		return e;
+	}
+
 	[Fact]
 	public void Level0EnemyWalksTurnsAtGapsAndViewEdgesAndShootsFacingThePlayer(){
 		Level.Build(0, 1, 0);
@@ -77,11 +87,7 @@ public class EnemyTests {
 
 	[Fact]
 	public void EnemyGun1AimsShootsTheBulletThatHurtsThePlayerAndLevelsAfterASecond(){
-		Level.Build(2, 1, 0);
-		GameObject.Find(app.name_grounds).GetComponent<script_groundcontroller_2>().enemy_max = 0;
-		Level.Wait(2);
-		Transform e = Play.Enemy(0, 3);
-		e.GetComponent<Script_enemy_L2>().flip(false);
+		Transform e = FacingLeft(0, 3, 2);
 		Play.Player.transform.position = new Vector3(0, 2, 0);
 		Level.Wait(0.02f);
 		Script_enemy_gun1 gun = e.Find("body").GetComponent<Script_enemy_gun1>();
@@ -101,11 +107,7 @@ public class EnemyTests {
 
 	[Fact]
 	public void EnemyGun2ThrowsItsOneBombOnTheAnimationEvents(){
-		Level.Build(2, 1, 0);
-		GameObject.Find(app.name_grounds).GetComponent<script_groundcontroller_2>().enemy_max = 0;
-		Level.Wait(0.02f);
-		Transform e = Play.Enemy(1, 6);
-		e.GetComponent<Script_enemy_L2>().flip(false);
+		Transform e = FacingLeft(1, 6, 0.02f);
 		Level.Wait(0.04f);
 		Script_enemy_gun2 gun = e.Find("body").GetComponent<Script_enemy_gun2>();
 		Transform bomb = Assert.Single(Object.FindObjectsOfType<script_shoot>()).transform;
