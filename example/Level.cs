@@ -76,8 +76,7 @@ public static class Level {
 		}else if(level == 2){
 			script_groundcontroller_2 c2 = grounds.AddComponent<script_groundcontroller_2>();
 			Transform curb = Ground("ground_curb", 2, 2);
-			Obj("curb", curb, 0, 0.575f, app.tag_ground, LayerMask.NameToLayer(app.layer_ground));
-			Box(curb.Find("curb").gameObject, 0.6f, 0.15f);
+			Box(Obj("curb", curb, 0, 0.575f, app.tag_ground, LayerMask.NameToLayer(app.layer_ground)), 0.6f, 0.15f);
 			c2.pref_grounds = new Transform[] { Ground("ground_0", 2, 3), curb };
 			c2.pref_enemys = new Transform[] { Enemy<Script_enemy_L2>(true, false, "groundCheck_B", "groundCheck_F").transform, Enemy<Script_enemy_L2>(false, true, "groundCheck_B", "groundCheck_F").transform };
 			c2.pref_enemys[1].GetComponent<Script_enemy_L2>().hasLeg = false;
