@@ -37,7 +37,7 @@ public class EnemyTests {
 	}
 
 	[Fact]
-	public void Level1EnemyClimbsJumpsOnTurnsAndFiresOnlyCloseOnThePlayersFloor(){
+	public void Level1EnemyClimbsJumpsOnTurnsFiresOnlyCloseOnThePlayersFloorAndTurnsLandingOnAStairHeadingDown(){
 		Level.Build(1, 1, 0);
 		GameObject.Find(app.name_grounds).GetComponent<Script_groundcontroller_1>().enabled = false;
 		Play.Player.transform.position = new Vector3(0, -0.5f, 0);
@@ -62,10 +62,19 @@ public class EnemyTests {
 		foreach(script_shoot s in Object.FindObjectsOfType<script_shoot>()) Object.Destroy(s.gameObject);
 		Level.Wait(3);
 		Assert.Empty(Object.FindObjectsOfType<script_shoot>());
+		// heading down, it lands on a stair from the air and turns
+		float face = e.transform.localScale.x;
+		e.transform.position = new Vector3(0, 2.4f, 0);
+		Level.Wait(0.5f);
+		Transform stair = new GameObject("stair") { tag = app.tag_upstair, layer = LayerMask.NameToLayer(app.layer_ground) }.transform;
+		stair.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
+		stair.position = e.transform.Find("groundCheck_1").position;
+		Level.Wait(0.02f);
+		Assert.Equal(-face, e.transform.localScale.x);
 	}
 
 	[Fact]
-	public void Level2EnemyJumpsOntoGroundAheadAfterCoolTimeAndRunsWithoutLegs(){
+	public void Level2EnemyJumpsOntoGroundAheadAfterCoolTimeRunsWithoutLegsAndTurnsLandingOnAStairHeadingDown(){
 		Level.Build(2, 1, 0);
 		Script_enemy_L2 legless = Play.Spawn(Enemies(2)[1], -1, 1).GetComponent<Script_enemy_L2>();
 		Level.Wait(0.1f);
@@ -83,6 +92,16 @@ public class EnemyTests {
 		block.position = e.transform.Find("groundCheck_F").position;
 		Level.Wait(0.02f);
 		Assert.True(e.rigidbody2D.velocity.y < e.speedRun);
+		// heading down, it lands on a stair from the air and turns
+		Level.Wait(0.5f);
+		float face = e.transform.localScale.x;
+		e.transform.position = new Vector3(e.transform.position.x, 4, 0);
+		Play.Player.transform.position = new Vector3(e.transform.position.x, -3, 0);
+		Level.Wait(0.02f);
+		block.gameObject.tag = app.tag_upstair;
+		block.position = e.transform.Find("groundCheck_B").position;
+		Level.Wait(0.02f);
+		Assert.Equal(-face, e.transform.localScale.x);
 	}
 
 	[Fact]

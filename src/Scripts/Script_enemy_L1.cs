@@ -75,7 +75,7 @@ public class Script_enemy_L1 : Script_enemy {
 			if(hit.collider.CompareTag(app.tag_upstair)){
 				if(goY == 1){
 					rigidbody2D.velocity = new Vector2(speedRun*faceDirection, speedRun);
-				}else if(goY == -1 && !hit.collider.CompareTag(hitLast)){
+				}else if(goY == -1 && hit.collider.tag != hitLast){
 					flip(true);
 				}
 			}

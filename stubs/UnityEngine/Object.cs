@@ -4,6 +4,10 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
+	public class UnityException : Exception {
+		public UnityException(string message) : base(message){}
+	}
+
 	public class Object {
 		public virtual string name { get; set; }
 		internal virtual bool dead { get { return false; } }
@@ -42,7 +46,11 @@ namespace UnityEngine {
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public void SetActive(bool value){ active = value; }
-		public bool CompareTag(string t){ return tag == t; }
+		// as in Unity, a tag that is not defined (none, or empty) throws
+		public bool CompareTag(string t){
+			if(string.IsNullOrEmpty(t)) throw new UnityException("Tag: " + t + " is not defined.");
+			return tag == t;
+		}
 		public T AddComponent<T>() where T : Component { return (T)Add(typeof(T)); }
 		internal Component Add(Type t){
 			Component c = (Component)Activator.CreateInstance(t, true);
@@ -66,7 +74,7 @@ namespace UnityEngine {
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } }
 		internal override bool dead { get { return gameObject.destroyed; } }
-		public bool CompareTag(string t){ return gameObject.tag == t; }
+		public bool CompareTag(string t){ return gameObject.CompareTag(t); }
 		public T GetComponent<T>(){ return gameObject.GetComponent<T>(); }
 		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
 		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }

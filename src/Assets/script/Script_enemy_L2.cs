@@ -94,7 +94,7 @@ public class Script_enemy_L2 : Script_enemy {
 				if( goY == 1 ) {
 					rigidbody2D.velocity = new Vector2(speedRun * faceDirection, speedRun);
 				} else if( goY == -1 ) {
-					if( !hitB.collider.CompareTag(hitLast) ) {
+					if( hitB.collider.tag != hitLast ) {
 						flip(true);
 					}
 				}
