@@ -131,7 +131,7 @@ public static class Level {
 		b.size = new Vector2(w, h);
 		return b;
 	}
-	static BoxCollider2D Solid(string name, float x, float y, float w, float h, string tag, int layer){
+	public static BoxCollider2D Solid(string name, float x, float y, float w, float h, string tag, int layer){
 		return Box(Obj(name, null, x, y, tag, layer), w, h);
 	}
 

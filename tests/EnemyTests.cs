@@ -66,9 +66,8 @@ public class EnemyTests {
 		float face = e.transform.localScale.x;
 		e.transform.position = new Vector3(0, 2.4f, 0);
 		Level.Wait(0.5f);
-		Transform stair = new GameObject("stair") { tag = app.tag_upstair, layer = LayerMask.NameToLayer(app.layer_ground) }.transform;
-		stair.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
-		stair.position = e.transform.Find("groundCheck_1").position;
+		Vector3 check = e.transform.Find("groundCheck_1").position;
+		Level.Solid("stair", check.x, check.y, 0.2f, 0.2f, app.tag_upstair, LayerMask.NameToLayer(app.layer_ground));
 		Level.Wait(0.02f);
 		Assert.Equal(-face, e.transform.localScale.x);
 	}
@@ -82,9 +81,8 @@ public class EnemyTests {
 		Assert.Equal(legless.speedRun, Mathf.Abs(legless.rigidbody2D.velocity.x));
 		Script_enemy_L2 e = Play.Spawn(Enemies(2)[0], 1, 1).GetComponent<Script_enemy_L2>();
 		Level.Wait(0.02f);
-		Transform block = new GameObject("block") { tag = app.tag_ground, layer = LayerMask.NameToLayer(app.layer_ground) }.transform;
-		block.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
-		block.position = e.transform.Find("groundCheck_F").position;
+		Vector3 check = e.transform.Find("groundCheck_F").position;
+		Transform block = Level.Solid("block", check.x, check.y, 0.2f, 0.2f, app.tag_ground, LayerMask.NameToLayer(app.layer_ground)).transform;
 		Level.Wait(0.02f);
 		Assert.Equal(e.speedRun, e.rigidbody2D.velocity.y);
 		Level.Wait(0.3f);
