@@ -39,7 +39,7 @@ public class Script_enemy_gun1 : script_weapon {
 			t.rotation = Quaternion.Euler(0f, 0f, flip*gunFire.rotation.eulerAngles.z);
 			t.localScale = new Vector3(flip*t.localScale.x, t.localScale.y, t.localScale.z);
 			
-			float a = 0.017453292f * gunFire.rotation.eulerAngles.z;
+			float a = Mathf.Deg2Rad * gunFire.rotation.eulerAngles.z;
 			t.rigidbody2D.velocity = new Vector2(flip*ss.speed*Mathf.Cos(a), (ss.speed*Mathf.Sin(a)));
 			shootTime = Time.time;
 			shootStep = 2;

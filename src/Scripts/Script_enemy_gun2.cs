@@ -58,7 +58,7 @@ public class Script_enemy_gun2 : script_weapon {
 		
 		float flip = Mathf.Sign(transform.lossyScale.x);
 		script_shoot s = tranShoot.GetComponent<script_shoot>();
-		float a = 0.017453292f * gunFire.rotation.eulerAngles.z;
+		float a = Mathf.Deg2Rad * gunFire.rotation.eulerAngles.z;
 		tranShoot.parent = null;
 		// x
 		tranShoot.localScale = new Vector3(flip*prefab_bullet.localScale.x, prefab_bullet.localScale.y, prefab_bullet.localScale.z);
