@@ -33,7 +33,7 @@ public class script_health : MonoBehaviour {
 		if(isShowHealth && prefab_HealthBar!=null){
 			healthBar=Instantiate(prefab_HealthBar) as Transform;
 			healthBar.parent=transform.Find("healthbar_position");
-			healthBar.localPosition=new Vector3(0f,0f,0f);
+			healthBar.localPosition=Vector3.zero;
 			healthBarRenderer=healthBar.Find("HealthBar").GetComponent<SpriteRenderer>();
 		}
 	}
@@ -66,12 +66,12 @@ public class script_health : MonoBehaviour {
 		lastHitTime=Time.time;
 		if(health>0){
 			if(gameObject.CompareTag(app.tag_player)){
-				Vector3 hurtVetor=new Vector3(transform.position.x-otherCollider.transform.position.x,0.5f,0f);
-				rigidbody2D.AddForce((Vector2)hurtVetor * hurtForce);
+				Vector3 hurtVector=new Vector3(transform.position.x-otherCollider.transform.position.x,0.5f,0f);
+				rigidbody2D.AddForce((Vector2)hurtVector * hurtForce);
 				script_audio.instance.play_dead_0();
 			}else if(gameObject.CompareTag(app.tag_enemy)){
-				Vector3 hurtVetor=new Vector3(transform.position.x-otherCollider.transform.position.x,0f,0f);
-				rigidbody2D.AddForce((Vector2)hurtVetor * hurtForce);
+				Vector3 hurtVector=new Vector3(transform.position.x-otherCollider.transform.position.x,0f,0f);
+				rigidbody2D.AddForce((Vector2)hurtVector * hurtForce);
 				//暂停敌人尾随功能
 				if(isEnemy){
 					GetComponent<Script_enemy>().enabled=false;
@@ -116,7 +116,7 @@ public class script_health : MonoBehaviour {
 		
 		if(this.healthBar==null){return;}
 		
-		healthBarRenderer.material.color=Color.Lerp(Color.green,Color.red,1-(float)health/(float)healthMax);
+		healthBarRenderer.material.color=Color.Lerp(Color.green,Color.red,1-(float)health/healthMax);
 		healthBarRenderer.transform.localScale=new Vector3(1f*health/healthMax,1,1);
 	}
 }
