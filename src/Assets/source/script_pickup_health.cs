@@ -31,11 +31,11 @@ public class script_pickup_health : MonoBehaviour {
 			destroy();
 		}else if(other.tag==app.tag_ground && !this.landed){
 			this.anim.SetTrigger(app.anim_para_land);
-			GameObject trimTran=this.transform.parent.gameObject;
+			GameObject carrier=this.transform.parent.gameObject;
 			transform.parent=this.ground;
 			this.gameObject.AddComponent<Rigidbody2D>();
 			landed=true;
-			Destroy(trimTran);
+			Destroy(carrier);
 		}
 	}
 }

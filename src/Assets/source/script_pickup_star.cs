@@ -32,10 +32,10 @@ public class Script_pickup_star : MonoBehaviour {
 		}else if(other.tag==app.tag_ground && !this.landed){
 			
 			this.anim.SetTrigger(app.anim_para_land);
-			GameObject trimTran=this.transform.parent.gameObject;
+			GameObject carrier=this.transform.parent.gameObject;
 			transform.parent=this.ground;
 			landed=true;
-			Destroy(trimTran);
+			Destroy(carrier);
 		}
 	}
 }
