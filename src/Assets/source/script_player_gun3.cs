@@ -87,7 +87,7 @@ public class script_player_gun3 : script_weapon {
 		for(int i=0;i<tranShoots.Length;i++){
 			if(tranShoots[i]==null){continue;}
 			tranShoots[i].parent=null;
-			(tranShoots[i].GetComponent<BoxCollider2D>()).enabled=true;
+			tranShoots[i].GetComponent<BoxCollider2D>().enabled=true;
 			float rotationZ=Mathf.Deg2Rad*tranShoots[i].rotation.eulerAngles.z;
 			
 			script_shoot shoot=tranShoots[i].GetComponent<script_shoot>();
